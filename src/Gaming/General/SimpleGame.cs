@@ -275,13 +275,12 @@ namespace SelbeVel.Gaming.General
         /// <summary>
         /// Real time is turned into whole fixed steps, and the remainder carries over to the next
         /// frame. Example: with a step of 1/60 ≈ 0.0167, a delta of 0.04 runs two steps and keeps
-        /// about 0.0067. Because the comparison is strict, an exact multiple leaves one full step
-        /// for later.
+        /// about 0.0067.
         /// </summary>
         private void FixedFrameSkipUpdate(float aDt)
         {
             aDt += mAcumulatedDelta;
-            while (aDt > FixedTimeStepValue)
+            while (aDt >= FixedTimeStepValue)
             {
                 mGameStateManager.Update(FixedTimeStepValue);
                 aDt -= FixedTimeStepValue;

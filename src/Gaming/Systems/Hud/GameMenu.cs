@@ -263,13 +263,13 @@ namespace SelbeVel.Gaming.Systems.Hud
         /// <summary>
         /// Looping wraps around by whole lengths. Example: with 4 items, index 1 and amount -6, the
         /// new index is -5, then -1, then 3. Without looping, the index is clamped to the range 0
-        /// to Count-1. An empty menu with looping and a nonzero amount never leaves the while loop.
+        /// to Count-1, which an empty menu also takes.
         /// </summary>
         public void ChangeIndexRelative(int aAmount, bool aLoop)
         {
             int newIndex = mSelectedIndex + aAmount;
 
-            if (aLoop)
+            if (aLoop && mElements.Count > 0)
             {
                 // Si no se incrementa/disminuye nunca entrara en el infinito
                 if (aAmount < 0)

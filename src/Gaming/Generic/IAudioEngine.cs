@@ -1,0 +1,7 @@
+namespace SelbeVel.Gaming.Generic
+{
+    public interface IAudioEngine
+    {
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace SelbeVel.Gaming.Generic
+{
+    public interface IInputEngine
+    {
+        KeyboardState GetKeyboardState();
+        JoypadState[] GetJoyPadStates();
+        MouseState GetMouseState();
+    }
+
+}

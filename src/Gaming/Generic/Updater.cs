@@ -1,0 +1,5 @@
+namespace SelbeVel.Gaming.Generic
+{
+    public delegate void Updater(float aDeltaTime);
+
+}

@@ -1,0 +1,8 @@
+namespace SelbeVel.Gaming.Systems.Actions
+{
+    public interface IAction<T>
+    {
+        void Apply(T aObject);
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace SelbeVel.Gaming.Systems.Conditions
+{
+    public interface ICondition<T>
+    {
+        bool IsTrue(T aObject);
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace SelbeVel.Graphics
+{
+    public enum Alignment
+    {
+        LEFT_TOP
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace SelbeVel.Graphics
+{
+    public enum BLEND_MODE
+    {
+        NORMAL
+    }
+
+}
