@@ -16,6 +16,8 @@ namespace SelbeVel.Stubs
     {
         private StubSurface mSurface;
         private TextWriter mLog;
+        private bool mInFrame;
+        private bool mCloseAsked;
 
         public event Action OnStart;
         public event Action OnClose;
@@ -65,9 +67,19 @@ namespace SelbeVel.Stubs
             Raise(OnStart);
         }
 
+        /// <summary>
+        /// Raises OnClose at once, or at the end of the frame when asked during one.
+        /// </summary>
         public void Close()
         {
-            Raise(OnClose);
+            if (mInFrame)
+            {
+                mCloseAsked = true;
+            }
+            else
+            {
+                Raise(OnClose);
+            }
         }
 
         /// <summary>
@@ -75,8 +87,15 @@ namespace SelbeVel.Stubs
         /// </summary>
         public void RunFrame(float aDeltaTime)
         {
+            mInFrame = true;
             OnUpdate?.Invoke(aDeltaTime);
             OnRender?.Invoke(aDeltaTime);
+            mInFrame = false;
+            if (mCloseAsked)
+            {
+                mCloseAsked = false;
+                Raise(OnClose);
+            }
         }
 
         public void LoseFocus()
