@@ -33,8 +33,8 @@ namespace SelbeVel.Tests
         public void Restart(IAppListener aInner)
         {
             Inner = aInner;
-            Core.Initialize(App.Descriptor);
             Log.GetStringBuilder().Clear();
+            Core.Initialize(App.Descriptor);
         }
 
         /// <summary>

@@ -32,18 +32,17 @@ namespace SelbeVel.Tests
             mApp.Core.LoseDevice();
             App.Close();
             bool pixelAfterEnd = DefaultAssets.Images.Pixel != null;
-            mApp.Core.Initialize(App.Descriptor);
 
             Assert.Equal(new[]
             {
+                "start, pixel True",
                 "update 0.5, space True, mouse 7, pads 1",
                 "Clear 0,0,0,1",
                 "render, tint 1,1,1,1 NORMAL, smoothing False",
                 "loses focus",
                 "regain focus",
                 "lost device",
-                "end, pixel True",
-                "start, pixel True"
+                "end, pixel True"
             }, mApp.TakeLines());
             Assert.False(pixelAfterEnd);
         }

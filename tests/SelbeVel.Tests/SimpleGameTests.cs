@@ -61,11 +61,14 @@ namespace SelbeVel.Tests
 
             mApp.Core.RunFrame(0.25f);
             mApp.Core.LoseDevice();
-            Exception locked = Record.Exception(() => game.FixedTimeStep = true);
+            Assert.Throws<Exception>(() => game.FixedTimeStep = true);
+            Assert.Throws<Exception>(() => game.MaxTimeSlice = 1);
+            Assert.Throws<Exception>(() => game.FixedTimeStepValue = 1);
             Gaming.Generic.App.Close();
 
             Assert.Equal(new[]
             {
+                "start action",
                 "state update 0.25",
                 "Clear 0,0,0,1",
                 "Clear 0,0,0,1",
@@ -74,9 +77,6 @@ namespace SelbeVel.Tests
                 "state dispose",
                 "end action"
             }, mApp.TakeLines());
-            Assert.NotNull(locked);
-            Assert.Throws<Exception>(() => game.MaxTimeSlice = 1);
-            Assert.Throws<Exception>(() => game.FixedTimeStepValue = 1);
         }
 
         [Fact]
@@ -103,7 +103,7 @@ namespace SelbeVel.Tests
                 "Draw 1x1 at 0,0 scale 320,240 tint 1,1,1,0.5 NORMAL",
                 "Draw 1x1 at 0,0 scale 320,240 tint 0,0,0,0.25 NORMAL",
                 "state update 0.5"
-            }, Array.FindAll(mApp.TakeLines(), l => !l.StartsWith("Clear") && l != "state render"));
+            }, Array.FindAll(mApp.TakeLines(), l => l.StartsWith("Draw") || l.StartsWith("state update")));
         }
 
         /// <summary>
