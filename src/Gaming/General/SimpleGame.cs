@@ -134,26 +134,26 @@ namespace SelbeVel.Gaming.General
         {
             add
             {
-                System.Action oldStart;
-                System.Action newStart;
+                System.Action oldHandler;
+                System.Action newHandler;
 
                 do
                 {
-                    oldStart = mOnLostDevice;
-                    newStart = (System.Action)System.Delegate.Combine(oldStart, value);
-                } while (System.Threading.Interlocked.CompareExchange(ref mOnLostDevice, newStart, oldStart) != oldStart);
+                    oldHandler = mOnLostDevice;
+                    newHandler = (System.Action)System.Delegate.Combine(oldHandler, value);
+                } while (System.Threading.Interlocked.CompareExchange(ref mOnLostDevice, newHandler, oldHandler) != oldHandler);
             }
 
             remove
             {
-                System.Action oldStart;
-                System.Action newStart;
+                System.Action oldHandler;
+                System.Action newHandler;
 
                 do
                 {
-                    oldStart = mOnLostDevice;
-                    newStart = (System.Action)System.Delegate.Remove(oldStart, value);
-                } while (System.Threading.Interlocked.CompareExchange(ref mOnLostDevice, newStart, oldStart) != oldStart);
+                    oldHandler = mOnLostDevice;
+                    newHandler = (System.Action)System.Delegate.Remove(oldHandler, value);
+                } while (System.Threading.Interlocked.CompareExchange(ref mOnLostDevice, newHandler, oldHandler) != oldHandler);
             }
         }
 

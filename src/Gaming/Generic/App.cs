@@ -30,26 +30,26 @@ namespace SelbeVel.Gaming.Generic
         {
             add
             {
-                Action oldLoadStart;
-                Action newLoadStart;
+                Action oldHandler;
+                Action newHandler;
 
                 do
                 {
-                    oldLoadStart = mOnStart;
-                    newLoadStart = (Action)Delegate.Combine(oldLoadStart, value);
-                } while (Interlocked.CompareExchange<Action>(ref mOnStart, newLoadStart, oldLoadStart) != oldLoadStart);
+                    oldHandler = mOnStart;
+                    newHandler = (Action)Delegate.Combine(oldHandler, value);
+                } while (Interlocked.CompareExchange<Action>(ref mOnStart, newHandler, oldHandler) != oldHandler);
             }
 
             remove
             {
-                Action oldLoadStart;
-                Action newLoadStart;
+                Action oldHandler;
+                Action newHandler;
 
                 do
                 {
-                    oldLoadStart = mOnStart;
-                    newLoadStart = (Action)Delegate.Remove(oldLoadStart, value);
-                } while (Interlocked.CompareExchange<Action>(ref mOnStart, newLoadStart, oldLoadStart) != oldLoadStart);
+                    oldHandler = mOnStart;
+                    newHandler = (Action)Delegate.Remove(oldHandler, value);
+                } while (Interlocked.CompareExchange<Action>(ref mOnStart, newHandler, oldHandler) != oldHandler);
             }
         }
 
