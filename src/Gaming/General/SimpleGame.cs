@@ -319,7 +319,7 @@ namespace SelbeVel.Gaming.General
 
             // Oscurecido cuando pierde el foco
             {
-                bool flag = false;
+                bool drawFade = false;
 
                 if (!mFocused)
                 {
@@ -329,7 +329,7 @@ namespace SelbeVel.Gaming.General
                         mFadeValue = MAX_FADE_VALUE;
                     }
 
-                    flag = true;
+                    drawFade = true;
                 }
                 else
                 {
@@ -340,15 +340,15 @@ namespace SelbeVel.Gaming.General
                     }
                     else
                     {
-                        flag = true;
+                        drawFade = true;
                     }
                 }
 
-                if (flag)
+                if (drawFade)
                 {
                     mainSurface.ResetMatrix();
                     mainSurface.BlendMode = BLEND_MODE.NORMAL;
-                    mainSurface.Color = new Color(SelbeVel.General.Color.Black, mFadeValue);
+                    mainSurface.Color = new Color(Color.Black, mFadeValue);
                     DefaultAssets.Images.Pixel.Draw(mainSurface,
                         new Transformation()
                         {

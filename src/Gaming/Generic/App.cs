@@ -330,7 +330,7 @@ namespace SelbeVel.Gaming.Generic
             // Renderizado por defecto
             IDrawableSurface mainSurface = core.DisplayEngine.MainSurface;
             mainSurface.ResetMatrix();
-            mainSurface.Clear(SelbeVel.General.Color.Black);
+            mainSurface.Clear(Color.Black);
             mainSurface.BlendMode = BLEND_MODE.NORMAL;
             mainSurface.Color = Palette.WHITE;
             mainSurface.Smoothing = false;
